@@ -158,6 +158,11 @@ namespace TELDANEX.ScandAllPRO
             SetCompressionTypeProperty(nCompressionType, isDecreaseColorNone, true);
         }
 
+        public void SetJpegQuality(Int16 nJpegQuality)
+        {
+            SetJpegQualityProperty(nJpegQuality);
+        }
+
         public void SetFileName(bool doUseNameRule, CNameSchemaCli cNameSchemaCli)
         {
             SetFileNameProperty(true, doUseNameRule, cNameSchemaCli);
@@ -1236,7 +1241,7 @@ namespace TELDANEX.ScandAllPRO
 
         private unsafe void SetJpegQualityProperty(Int16 nJpegQuality)
         {
-            m_pBean->quality_jpg = nJpegQuality;
+            m_pBean->jpeg_quality = nJpegQuality;
         }
 
         /// <summary>
