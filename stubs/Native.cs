@@ -38,6 +38,11 @@ internal static class Native
 	private static string ProfileFolder => Environment.GetEnvironmentVariable("BATCH_PROFILE_DIR") ?? "";
 
 	/// <summary>
+	/// The file of profile strName in the store.
+	/// </summary>
+	private static string ProfilePath(string strName) => Path.Combine(ProfileFolder, strName + ".txt");
+
+	/// <summary>
 	/// The string's buffer, or an empty string for the empty handle.
 	/// </summary>
 	internal unsafe static char* GetString(StringHandle* h)
@@ -67,7 +72,7 @@ internal static class Native
 	internal unsafe static void LoadBatchBean(CExtendBatchBean* pBean, char* pszName)
 	{
 		NativeMemory.Clear(pBean, (nuint)sizeof(CExtendBatchBean));
-		string strPath = Path.Combine(ProfileFolder, new string(pszName) + ".txt");
+		string strPath = ProfilePath(new string(pszName));
 		string[] lines = File.Exists(strPath) ? File.ReadAllLines(strPath) : Array.Empty<string>();
 		foreach (string line in lines)
 		{
@@ -137,7 +142,7 @@ internal static class Native
 	/// </summary>
 	internal unsafe static void DeleteBatchBean(CBatchBean* pBatchBean)
 	{
-		File.Delete(Path.Combine(ProfileFolder, new string(GetString(&pBatchBean->name)) + ".txt"));
+		File.Delete(ProfilePath(new string(GetString(&pBatchBean->name))));
 	}
 
 	/// <summary>
@@ -162,15 +167,16 @@ internal static class Native
 		}
 		int iPage = iWriteMode == 2 ? g_document.Count : pageIndex;
 		int nScanned = 0;
-		foreach (string sheet in sheets)
+		foreach (string line in sheets)
 		{
-			if (sheet.Trim() == "jam")
+			string sheet = line.Trim();
+			if (sheet == "jam")
 			{
 				g_bJam = true;
 				break;
 			}
 			CPageInfo page = new CPageInfo();
-			page.m_iMarkState = sheet.Trim() == "multifeed" && pBean->mark_multi_feed_page != 0 ? 1 : 0;
+			page.m_iMarkState = sheet == "multifeed" && pBean->mark_multi_feed_page != 0 ? 1 : 0;
 			if (iWriteMode == 4 && iPage < g_document.Count)
 			{
 				g_document[iPage] = page;
