@@ -511,22 +511,15 @@ internal partial class Module1
 		bool flag2 = (*(int*)((byte*)ar + 24L) & 1) == 0;
 		if (flag2)
 		{
+			// Each element goes out as its int and then its string's characters: the string handle
+			// at offset 4 holds an address, which means nothing once the archive is loaded.
 			uint num = (uint)nCount;
 			while (num > 0u)
 			{
-				uint num2;
-				// The cap keeps chunk*8 below 2^31: 268435455 * 8 = 2147483640.
-				if (num < 268435455u)
-				{
-					num2 = num;
-				}
-				else
-				{
-					num2 = 268435455u;
-				}
-				Module1.asg(ar, (void*)pElements, num2 * 8u);
-				num -= num2;
-				pElements = (BARCODE_INFO*)((byte*)pElements + num2 * 8u);
+				Module1.asg(ar, (void*)pElements, 4u);
+				Module1.ArchiveWriteString(ar, (StringHandle*)((byte*)pElements + 4L));
+				num -= 1u;
+				pElements = (BARCODE_INFO*)((byte*)pElements + 8L);
 			}
 		}
 		else
@@ -534,24 +527,15 @@ internal partial class Module1
 			uint num = (uint)nCount;
 			while (num > 0u)
 			{
-				uint num2;
-				if (num < 268435455u)
-				{
-					num2 = num;
-				}
-				else
-				{
-					num2 = 268435455u;
-				}
-				uint num3 = num2 * 8u;
-				bool flag4 = Module1.asf(ar, (void*)pElements, num3) != num3;
+				bool flag4 = Module1.asf(ar, (void*)pElements, 4u) != 4u;
 				if (flag4)
 				{
 					Module1.AfxThrowArchiveException(3, 0);
 					break;
 				}
-				num -= num2;
-				pElements = (BARCODE_INFO*)((byte*)pElements + num3);
+				Module1.ArchiveReadString(ar, (StringHandle*)((byte*)pElements + 4L));
+				num -= 1u;
+				pElements = (BARCODE_INFO*)((byte*)pElements + 8L);
 			}
 		}
 	}

@@ -1,7 +1,10 @@
 // Stand-in for the native archive code that Module1 calls, over the in-memory archive laid out in
-// CArchive: reading and writing bytes, and counts in the archive format (a 2-byte count, or
-// 0xFFFF followed by a 4-byte count from 0xFFFF up).
+// CArchive: reading and writing bytes, counts in the archive format (a 2-byte count, or 0xFFFF
+// followed by a 4-byte count from 0xFFFF up), and strings (a count of UTF-16 characters, then the
+// characters).
 using System;
+using System.Runtime.InteropServices;
+using ATL;
 
 internal partial class Module1
 {
@@ -65,6 +68,34 @@ internal partial class Module1
 		if (nShort == 0xFFFF)
 		{
 			Module1.asg(ar, &nCount, 4u);
+		}
+	}
+
+	/// <summary>
+	/// Writes a string.
+	/// </summary>
+	internal unsafe static void ArchiveWriteString(CArchive* ar, StringHandle* h)
+	{
+		char* psz = (char*)*(int*)h;
+		uint nLength = (uint)MemoryMarshal.CreateReadOnlySpanFromNullTerminated(psz).Length;
+		Module1.ase(ar, nLength);
+		Module1.asg(ar, psz, nLength * 2u);
+	}
+
+	/// <summary>
+	/// Reads a string into h, releasing what h held; an archive that ends early raises an archive
+	/// exception.
+	/// </summary>
+	internal unsafe static void ArchiveReadString(CArchive* ar, StringHandle* h)
+	{
+		uint nLength = Module1.asd(ar);
+		Module1.arb(h);
+		if (nLength != 0u)
+		{
+			char* psz = (char*)Module1.@new(checked((nLength + 1u) * 2u));
+			psz[nLength] = '\0';
+			*(int*)h = (int)psz;
+			Module1.ArchiveEnsureRead(ar, psz, nLength * 2u);
 		}
 	}
 }

@@ -119,7 +119,17 @@ public unsafe class Module1Tests
         ElementArray* barcodes = New<ElementArray>();
         Module1.apq(barcodes, 2, -1);
         *(int*)Module1.ElementArrayElementAt(barcodes, 1) = 128;
+        StringHandle* code = (StringHandle*)((byte*)Module1.ElementArrayElementAt(barcodes, 1) + 4);
+        fixed (char* psz = "CODE")
+        {
+            Module1.ara(code, psz);
+        }
         Module1.ElementArraySerialize(barcodes, archive);
+        fixed (char* psz = "EDIT")
+        {
+            Module1.arb(code);
+            Module1.ara(code, psz);
+        }
 
         *(int*)((byte*)archive + 8) = *(int*)((byte*)archive + 4);
         *(int*)((byte*)archive + 4) = *(int*)archive;
@@ -131,6 +141,10 @@ public unsafe class Module1Tests
         ElementArray* loadedBarcodes = New<ElementArray>();
         Module1.ElementArraySerialize(loadedBarcodes, archive);
         Assert.Equal(128, *(int*)Module1.ElementArrayElementAt(loadedBarcodes, 1));
+        fixed (char* psz = "CODE")
+        {
+            Assert.Equal(0, Module1.arq((StringHandle*)((byte*)Module1.ElementArrayElementAt(loadedBarcodes, 1) + 4), psz));
+        }
         short* s = New<short>();
         Assert.Throws<IOException>(() => Module1.SerializeShorts(archive, s, 1));
     }
