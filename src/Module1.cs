@@ -1,5 +1,4 @@
 using ATL;
-using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -13,10 +12,9 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static _bstr_t* BstrCopyConstruct(_bstr_t* h, _bstr_t* s)
 	{
-		int num = *(int*)((void*)s);
-		*(int*)((void*)h) = num;
-		bool flag = num != 0;
-		if (flag)
+		int num = *(int*)s;
+		*(int*)h = num;
+		if (num != 0)
 		{
 			Interlocked.Increment(ref *(int*)(num + 8));
 		}
@@ -25,9 +23,8 @@ internal partial class Module1
 
 	internal unsafe static void BstrAddRef(_bstr_t* h)
 	{
-		uint num = (uint)(*(int*)((void*)h));
-		bool flag = num > 0u;
-		if (flag)
+		uint num = *(uint*)h;
+		if (num > 0u)
 		{
 			Interlocked.Increment(ref *(int*)(num + 8u));
 		}
@@ -54,8 +51,7 @@ internal partial class Module1
 		tagVARIANT* ptr = (tagVARIANT*)h;
 		VariantInit(ptr);
 		int num = VariantCopy(ptr, (tagVARIANT*)varSrc);
-		bool flag = num < 0;
-		if (flag)
+		if (num < 0)
 		{
 			_com_issue_error(num);
 		}
@@ -69,15 +65,15 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static CHandle* HandleMove(CHandle* p, CHandle* h)
 	{
-		int num = *(int*)((void*)h);
-		*(int*)((void*)h) = 0;
-		*(int*)((void*)p) = num;
+		int num = *(int*)h;
+		*(int*)h = 0;
+		*(int*)p = num;
 		return p;
 	}
 
 	internal unsafe static void HandleAttach(CHandle* p, void* h)
 	{
-		*(int*)((void*)p) = (int)((long)h);
+		*(int*)p = (int)h;
 	}
 
 	/// <summary>
@@ -85,9 +81,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void* HandleDetach(CHandle* h)
 	{
-		int result = *(int*)((void*)h);
-		*(int*)((void*)h) = 0;
-		return (void*)((long)result);
+		int result = *(int*)h;
+		*(int*)h = 0;
+		return (void*)result;
 	}
 
 	internal unsafe static CAtlReleaseManagedClassFactories* ReleaseFactoriesConstruct(CAtlReleaseManagedClassFactories* h)
@@ -107,22 +103,22 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static CRegKey* RegKeyMove(CRegKey* h, CRegKey* key)
 	{
-		int num = *(int*)((void*)key);
-		*(int*)((void*)key) = 0;
-		*(int*)((void*)h) = num;
+		int num = *(int*)key;
+		*(int*)key = 0;
+		*(int*)h = num;
 		return h;
 	}
 
 	internal unsafe static HKEY__* RegKeyDetach(CRegKey* h)
 	{
-		int result = *(int*)((void*)h);
-		*(int*)((void*)h) = 0;
-		return (HKEY__*)((long)result);
+		int result = *(int*)h;
+		*(int*)h = 0;
+		return (HKEY__*)result;
 	}
 
 	internal unsafe static void RegKeyAttach(CRegKey* h, HKEY__* hKey)
 	{
-		*(int*)((void*)h) = (int)((long)hKey);
+		*(int*)h = (int)hKey;
 	}
 
 	/// <summary>
@@ -132,10 +128,9 @@ internal partial class Module1
 	internal unsafe static void* IndexInfoScalarDelete(CIndexInfo* h, uint p)
 	{
 		Module1.ard(h);
-		bool flag = (p & 1u) != 0u;
-		if (flag)
+		if ((p & 1u) != 0u)
 		{
-			Module1.delete((void*)h);
+			Module1.delete(h);
 		}
 		return h;
 	}
@@ -145,7 +140,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static CFileStatus* FileStatusConstruct(CFileStatus* h)
 	{
-		*(long*)((byte*)h) = 0L;
+		*(long*)h = 0L;
 		*(long*)((byte*)h + 8L) = 0L;
 		*(long*)((byte*)h + 16L) = 0L;
 		return h;
@@ -168,7 +163,7 @@ internal partial class Module1
 
 	internal unsafe static BARCODE_INFO* BarcodeInfoCopy(BARCODE_INFO* h, BARCODE_INFO* p)
 	{
-		*(int*)((void*)h) = *(int*)((void*)p);
+		*(int*)h = *(int*)p;
 		Module1.ayl((StringHandle*)((byte*)h + 4L), (StringHandle*)((byte*)p + 4L));
 		return h;
 	}
@@ -189,9 +184,8 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int* IntArrayElementAt(IntArray* h, int nIndex)
 	{
-		bool flag = nIndex >= 0 && nIndex < *(int*)((byte*)h + 8L);
 		int* result;
-		if (flag)
+		if (nIndex >= 0 && nIndex < *(int*)((byte*)h + 8L))
 		{
 			result = (int*)(nIndex * 4 + *(int*)((byte*)h + 4L));
 		}
@@ -210,8 +204,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int IntArrayAppend(IntArray* h, IntArray* src)
 	{
-		bool flag = h == src;
-		if (flag)
+		if (h == src)
 		{
 			Module1.AfxThrowInvalidArgException();
 		}
@@ -221,11 +214,9 @@ internal partial class Module1
 		int* ptr = (int*)(num * 4 + *(int*)((byte*)h + 4L));
 		int num2 = *(int*)((byte*)src + 8L);
 		int* ptr2 = (int*)(*(int*)((byte*)src + 4L));
-		bool flag2 = num2 != 0;
-		if (flag2)
+		if (num2 != 0)
 		{
-			bool flag3 = ptr == null || ptr2 == null;
-			if (flag3)
+			if (ptr == null || ptr2 == null)
 			{
 				Module1.AfxThrowInvalidArgException();
 			}
@@ -246,18 +237,15 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void IntArrayCopy(IntArray* h, IntArray* src)
 	{
-		bool flag = h != src;
-		if (flag)
+		if (h != src)
 		{
 			Module1.apn(h, *(int*)((byte*)src + 8L), -1);
 			int num = *(int*)((byte*)src + 8L);
 			int* ptr = (int*)(*(int*)((byte*)src + 4L));
 			int* ptr2 = (int*)(*(int*)((byte*)h + 4L));
-			bool flag2 = num != 0;
-			if (flag2)
+			if (num != 0)
 			{
-				bool flag3 = ptr2 == null || ptr == null;
-				if (flag3)
+				if (ptr2 == null || ptr == null)
 				{
 					Module1.AfxThrowInvalidArgException();
 				}
@@ -279,8 +267,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void IntArraySerialize(IntArray* h, CArchive* p)
 	{
-		bool flag = (*(int*)((byte*)p + 24L) & 1) == 0;
-		if (flag)
+		if ((*(int*)((byte*)p + 24L) & 1) == 0)
 		{
 			Module1.ase(p, (uint)(*(int*)((byte*)h + 8L)));
 		}
@@ -316,9 +303,8 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static BARCODE_INFO* ElementArrayElementAt(ElementArray* h, int nIndex)
 	{
-		bool flag = nIndex >= 0 && nIndex < *(int*)((byte*)h + 8L);
 		BARCODE_INFO* result;
-		if (flag)
+		if (nIndex >= 0 && nIndex < *(int*)((byte*)h + 8L))
 		{
 			result = (BARCODE_INFO*)(nIndex * 8 + *(int*)((byte*)h + 4L));
 		}
@@ -332,8 +318,7 @@ internal partial class Module1
 
 	internal unsafe static void ElementArraySerialize(ElementArray* h, CArchive* p)
 	{
-		bool flag = (*(int*)((byte*)p + 24L) & 1) == 0;
-		if (flag)
+		if ((*(int*)((byte*)p + 24L) & 1) == 0)
 		{
 			Module1.ase(p, (uint)(*(int*)((byte*)h + 8L)));
 		}
@@ -353,10 +338,9 @@ internal partial class Module1
 	internal unsafe static void* BarcodeInfoScalarDelete(BARCODE_INFO* h, uint p)
 	{
 		Module1.arb((StringHandle*)((byte*)h + 4L));
-		bool flag = (p & 1u) != 0u;
-		if (flag)
+		if ((p & 1u) != 0u)
 		{
-			Module1.delete((void*)h);
+			Module1.delete(h);
 		}
 		return h;
 	}
@@ -371,13 +355,11 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void SerializeInts(CArchive* ar, int* pElements, int nCount)
 	{
-		bool flag = nCount != 0 && pElements == null;
-		if (flag)
+		if (nCount != 0 && pElements == null)
 		{
 			Module1.AfxThrowInvalidArgException();
 		}
-		bool flag2 = (*(int*)((byte*)ar + 24L) & 1) == 0;
-		if (flag2)
+		if ((*(int*)((byte*)ar + 24L) & 1) == 0)
 		{
 			// Chunks are capped so that chunk*4 stays below 2^31: 536870911 * 4 = 2147483644.
 			uint num = (uint)nCount;
@@ -392,7 +374,7 @@ internal partial class Module1
 				{
 					num2 = 536870911u;
 				}
-				Module1.asg(ar, (void*)pElements, num2 * 4u);
+				Module1.asg(ar, pElements, num2 * 4u);
 				num -= num2;
 				pElements = (int*)((byte*)pElements + num2 * 4u);
 			}
@@ -413,8 +395,7 @@ internal partial class Module1
 				}
 				uint num3 = num2 * 4u;
 				// A short read means the archive ended early, and it raises an archive exception.
-				bool flag4 = Module1.asf(ar, (void*)pElements, num3) != num3;
-				if (flag4)
+				if (Module1.asf(ar, pElements, num3) != num3)
 				{
 					Module1.AfxThrowArchiveException(3, 0);
 					break;
@@ -427,13 +408,11 @@ internal partial class Module1
 
 	internal unsafe static void SerializeShorts(CArchive* ar, short* pElements, int nCount)
 	{
-		bool flag = nCount != 0 && pElements == null;
-		if (flag)
+		if (nCount != 0 && pElements == null)
 		{
 			Module1.AfxThrowInvalidArgException();
 		}
-		bool flag2 = (*(int*)((byte*)ar + 24L) & 1) == 0;
-		if (flag2)
+		if ((*(int*)((byte*)ar + 24L) & 1) == 0)
 		{
 			uint num = (uint)nCount;
 			while (num > 0u)
@@ -448,7 +427,7 @@ internal partial class Module1
 				{
 					num2 = 1073741823u;
 				}
-				Module1.asg(ar, (void*)pElements, num2 * 2u);
+				Module1.asg(ar, pElements, num2 * 2u);
 				num -= num2;
 				pElements = (short*)((byte*)pElements + num2 * 2u);
 			}
@@ -468,8 +447,7 @@ internal partial class Module1
 					num2 = 1073741823u;
 				}
 				uint num3 = num2 * 2u;
-				bool flag4 = Module1.asf(ar, (void*)pElements, num3) != num3;
-				if (flag4)
+				if (Module1.asf(ar, pElements, num3) != num3)
 				{
 					Module1.AfxThrowArchiveException(3, 0);
 					break;
@@ -482,11 +460,9 @@ internal partial class Module1
 
 	internal unsafe static void CopyInts(int* pDest, int* pSrc, int nCount)
 	{
-		bool flag = nCount != 0;
-		if (flag)
+		if (nCount != 0)
 		{
-			bool flag2 = (IntPtr)pDest == IntPtr.Zero || (IntPtr)pSrc == IntPtr.Zero;
-			if (flag2)
+			if (pDest == null || pSrc == null)
 			{
 				Module1.AfxThrowInvalidArgException();
 			}
@@ -503,20 +479,18 @@ internal partial class Module1
 
 	internal unsafe static void SerializeBarcodeInfos(CArchive* ar, BARCODE_INFO* pElements, int nCount)
 	{
-		bool flag = nCount != 0 && pElements == null;
-		if (flag)
+		if (nCount != 0 && pElements == null)
 		{
 			Module1.AfxThrowInvalidArgException();
 		}
-		bool flag2 = (*(int*)((byte*)ar + 24L) & 1) == 0;
-		if (flag2)
+		if ((*(int*)((byte*)ar + 24L) & 1) == 0)
 		{
 			// Each element goes out as its int and then its string's characters: the string handle
 			// at offset 4 holds an address, which means nothing once the archive is loaded.
 			uint num = (uint)nCount;
 			while (num > 0u)
 			{
-				Module1.asg(ar, (void*)pElements, 4u);
+				Module1.asg(ar, pElements, 4u);
 				Module1.ArchiveWriteString(ar, (StringHandle*)((byte*)pElements + 4L));
 				num -= 1u;
 				pElements = (BARCODE_INFO*)((byte*)pElements + 8L);
@@ -527,8 +501,7 @@ internal partial class Module1
 			uint num = (uint)nCount;
 			while (num > 0u)
 			{
-				bool flag4 = Module1.asf(ar, (void*)pElements, 4u) != 4u;
-				if (flag4)
+				if (Module1.asf(ar, pElements, 4u) != 4u)
 				{
 					Module1.AfxThrowArchiveException(3, 0);
 					break;
@@ -545,8 +518,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int CompareKeys(StringHandle* pElement1, char** pElement2)
 	{
-		bool flag = pElement1 == null || pElement2 == null;
-		if (flag)
+		if (pElement1 == null || pElement2 == null)
 		{
 			Module1.AfxThrowInvalidArgException();
 		}
@@ -597,7 +569,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void* PlexData(CPlex* h)
 	{
-		return (void*)((byte*)h + 4L);
+		return (byte*)h + 4L;
 	}
 
 	internal unsafe static CObject* ObjectConstruct(CObject* h)
@@ -615,8 +587,7 @@ internal partial class Module1
 
 	internal unsafe static void ArchiveEnsureRead(CArchive* h, void* lpBuf, uint nCount)
 	{
-		bool flag = Module1.asf(h, lpBuf, nCount) != nCount;
-		if (flag)
+		if (Module1.asf(h, lpBuf, nCount) != nCount)
 		{
 			Module1.AfxThrowArchiveException(3, 0);
 		}
@@ -672,7 +643,7 @@ internal partial class Module1
 
 	internal unsafe static CTime* TimeConstruct(CTime* h)
 	{
-		*(long*)((byte*)h) = 0L;
+		*(long*)h = 0L;
 		return h;
 	}
 
@@ -690,7 +661,7 @@ internal partial class Module1
 
 	internal unsafe static long TimeGetTime(CTime* h)
 	{
-		return *(long*)((byte*)h);
+		return *(long*)h;
 	}
 
 	/// <summary>
@@ -698,13 +669,13 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static CTime* TimeSetCurrent(CTime* h)
 	{
-		*(long*)((byte*)h) = Module1._time64(null);
+		*(long*)h = Module1._time64(null);
 		return h;
 	}
 
 	internal unsafe static CTime* TimeConstruct(CTime* h, long time)
 	{
-		*(long*)((byte*)h) = time;
+		*(long*)h = time;
 		return h;
 	}
 
@@ -715,9 +686,8 @@ internal partial class Module1
 
 	internal unsafe static StringHandle* StringArrayElementAt(CStringArray* h, int nIndex)
 	{
-		bool flag = nIndex >= 0 && nIndex < *(int*)((byte*)h + 8L);
 		StringHandle* result;
-		if (flag)
+		if (nIndex >= 0 && nIndex < *(int*)((byte*)h + 8L))
 		{
 			result = (StringHandle*)(nIndex * 4 + *(int*)((byte*)h + 4L));
 		}

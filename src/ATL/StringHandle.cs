@@ -17,13 +17,13 @@ namespace ATL
 		[SpecialName]
 		public unsafe static void CopyFrom(StringHandle* h, StringHandle* p)
 		{
-			Module1.ara((StringHandle*)h, (StringHandle*)p);
+			Module1.ara(h, p);
 		}
 
 		[SpecialName]
 		public unsafe static void Release(StringHandle* h)
 		{
-			Module1.arb((StringHandle*)h);
+			Module1.arb(h);
 		}
 	}
 }
