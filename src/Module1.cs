@@ -12,21 +12,21 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static _bstr_t* BstrCopyConstruct(_bstr_t* h, _bstr_t* s)
 	{
-		int num = *(int*)s;
-		*(int*)h = num;
-		if (num != 0)
+		int data = *(int*)s;
+		*(int*)h = data;
+		if (data != 0)
 		{
-			Interlocked.Increment(ref *(int*)(num + 8));
+			Interlocked.Increment(ref *(int*)(data + 8));
 		}
 		return h;
 	}
 
 	internal unsafe static void BstrAddRef(_bstr_t* h)
 	{
-		uint num = *(uint*)h;
-		if (num > 0u)
+		uint data = *(uint*)h;
+		if (data > 0u)
 		{
-			Interlocked.Increment(ref *(int*)(num + 8u));
+			Interlocked.Increment(ref *(int*)(data + 8u));
 		}
 	}
 
@@ -35,9 +35,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static uint BstrDataAddRef(_bstr_t.Data_t* h)
 	{
-		_bstr_t.Data_t* ptr = (_bstr_t.Data_t*)((byte*)h + 8);
-		Interlocked.Increment(ref *(int*)ptr);
-		return *(uint*)ptr;
+		int* pRefCount = (int*)((byte*)h + 8);
+		Interlocked.Increment(ref *pRefCount);
+		return (uint)*pRefCount;
 	}
 
 	/// <summary>
@@ -48,12 +48,12 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static _variant_t* VariantCopyConstruct(_variant_t* h, _variant_t* varSrc)
 	{
-		tagVARIANT* ptr = (tagVARIANT*)h;
-		VariantInit(ptr);
-		int num = VariantCopy(ptr, (tagVARIANT*)varSrc);
-		if (num < 0)
+		tagVARIANT* pVariant = (tagVARIANT*)h;
+		VariantInit(pVariant);
+		int hr = VariantCopy(pVariant, (tagVARIANT*)varSrc);
+		if (hr < 0)
 		{
-			_com_issue_error(num);
+			_com_issue_error(hr);
 		}
 		return h;
 	}
@@ -65,9 +65,9 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static CHandle* HandleMove(CHandle* p, CHandle* h)
 	{
-		int num = *(int*)h;
+		int handle = *(int*)h;
 		*(int*)h = 0;
-		*(int*)p = num;
+		*(int*)p = handle;
 		return p;
 	}
 
@@ -103,9 +103,9 @@ internal partial class Module1
 	[SpecialName]
 	internal unsafe static CRegKey* RegKeyMove(CRegKey* h, CRegKey* key)
 	{
-		int num = *(int*)key;
+		int hKey = *(int*)key;
 		*(int*)key = 0;
-		*(int*)h = num;
+		*(int*)h = hKey;
 		return h;
 	}
 
@@ -208,28 +208,28 @@ internal partial class Module1
 		{
 			Module1.AfxThrowInvalidArgException();
 		}
-		int num = *(int*)((byte*)h + 8L);
-		Module1.apn(h, num + *(int*)((byte*)src + 8L), -1);
+		int nOldSize = *(int*)((byte*)h + 8L);
+		Module1.apn(h, nOldSize + *(int*)((byte*)src + 8L), -1);
 		// Taken after apn so that the pointer refers to the buffer as resized.
-		int* ptr = (int*)(num * 4 + *(int*)((byte*)h + 4L));
-		int num2 = *(int*)((byte*)src + 8L);
-		int* ptr2 = (int*)(*(int*)((byte*)src + 4L));
-		if (num2 != 0)
+		int* pDest = (int*)(nOldSize * 4 + *(int*)((byte*)h + 4L));
+		int nCount = *(int*)((byte*)src + 8L);
+		int* pSrc = (int*)(*(int*)((byte*)src + 4L));
+		if (nCount != 0)
 		{
-			if (ptr == null || ptr2 == null)
+			if (pDest == null || pSrc == null)
 			{
 				Module1.AfxThrowInvalidArgException();
 			}
 			do
 			{
-				num2--;
-				*ptr = *ptr2;
-				ptr++;
-				ptr2++;
+				nCount--;
+				*pDest = *pSrc;
+				pDest++;
+				pSrc++;
 			}
-			while (num2 != 0);
+			while (nCount != 0);
 		}
-		return num;
+		return nOldSize;
 	}
 
 	/// <summary>
@@ -240,23 +240,23 @@ internal partial class Module1
 		if (h != src)
 		{
 			Module1.apn(h, *(int*)((byte*)src + 8L), -1);
-			int num = *(int*)((byte*)src + 8L);
-			int* ptr = (int*)(*(int*)((byte*)src + 4L));
-			int* ptr2 = (int*)(*(int*)((byte*)h + 4L));
-			if (num != 0)
+			int nCount = *(int*)((byte*)src + 8L);
+			int* pSrc = (int*)(*(int*)((byte*)src + 4L));
+			int* pDest = (int*)(*(int*)((byte*)h + 4L));
+			if (nCount != 0)
 			{
-				if (ptr2 == null || ptr == null)
+				if (pDest == null || pSrc == null)
 				{
 					Module1.AfxThrowInvalidArgException();
 				}
 				do
 				{
-					num--;
-					*ptr2 = *ptr;
-					ptr2++;
-					ptr++;
+					nCount--;
+					*pDest = *pSrc;
+					pDest++;
+					pSrc++;
 				}
-				while (num != 0);
+				while (nCount != 0);
 			}
 		}
 	}
@@ -273,8 +273,7 @@ internal partial class Module1
 		}
 		else
 		{
-			uint num = Module1.asd(p);
-			Module1.apn(h, (int)num, -1);
+			Module1.apn(h, (int)Module1.asd(p), -1);
 		}
 		Module1.SerializeInts(p, (int*)(*(int*)((byte*)h + 4L)), *(int*)((byte*)h + 8L));
 	}
@@ -324,8 +323,7 @@ internal partial class Module1
 		}
 		else
 		{
-			uint num = Module1.asd(p);
-			Module1.apq(h, (int)num, -1);
+			Module1.apq(h, (int)Module1.asd(p), -1);
 		}
 		Module1.SerializeBarcodeInfos(p, (BARCODE_INFO*)(*(int*)((byte*)h + 4L)), *(int*)((byte*)h + 8L));
 	}
@@ -362,46 +360,46 @@ internal partial class Module1
 		if ((*(int*)((byte*)ar + 24L) & 1) == 0)
 		{
 			// Chunks are capped so that chunk*4 stays below 2^31: 536870911 * 4 = 2147483644.
-			uint num = (uint)nCount;
-			while (num > 0u)
+			uint nRemaining = (uint)nCount;
+			while (nRemaining > 0u)
 			{
-				uint num2;
-				if (num < 536870911u)
+				uint nChunk;
+				if (nRemaining < 536870911u)
 				{
-					num2 = num;
+					nChunk = nRemaining;
 				}
 				else
 				{
-					num2 = 536870911u;
+					nChunk = 536870911u;
 				}
-				Module1.asg(ar, pElements, num2 * 4u);
-				num -= num2;
-				pElements = (int*)((byte*)pElements + num2 * 4u);
+				Module1.asg(ar, pElements, nChunk * 4u);
+				nRemaining -= nChunk;
+				pElements = (int*)((byte*)pElements + nChunk * 4u);
 			}
 		}
 		else
 		{
-			uint num = (uint)nCount;
-			while (num > 0u)
+			uint nRemaining = (uint)nCount;
+			while (nRemaining > 0u)
 			{
-				uint num2;
-				if (num < 536870911u)
+				uint nChunk;
+				if (nRemaining < 536870911u)
 				{
-					num2 = num;
+					nChunk = nRemaining;
 				}
 				else
 				{
-					num2 = 536870911u;
+					nChunk = 536870911u;
 				}
-				uint num3 = num2 * 4u;
+				uint nBytes = nChunk * 4u;
 				// A short read means the archive ended early, and it raises an archive exception.
-				if (Module1.asf(ar, pElements, num3) != num3)
+				if (Module1.asf(ar, pElements, nBytes) != nBytes)
 				{
 					Module1.AfxThrowArchiveException(3, 0);
 					break;
 				}
-				num -= num2;
-				pElements = (int*)((byte*)pElements + num3);
+				nRemaining -= nChunk;
+				pElements = (int*)((byte*)pElements + nBytes);
 			}
 		}
 	}
@@ -414,46 +412,46 @@ internal partial class Module1
 		}
 		if ((*(int*)((byte*)ar + 24L) & 1) == 0)
 		{
-			uint num = (uint)nCount;
-			while (num > 0u)
+			uint nRemaining = (uint)nCount;
+			while (nRemaining > 0u)
 			{
-				uint num2;
+				uint nChunk;
 				// The cap keeps chunk*2 below 2^31: 1073741823 * 2 = 2147483646.
-				if (num < 1073741823u)
+				if (nRemaining < 1073741823u)
 				{
-					num2 = num;
+					nChunk = nRemaining;
 				}
 				else
 				{
-					num2 = 1073741823u;
+					nChunk = 1073741823u;
 				}
-				Module1.asg(ar, pElements, num2 * 2u);
-				num -= num2;
-				pElements = (short*)((byte*)pElements + num2 * 2u);
+				Module1.asg(ar, pElements, nChunk * 2u);
+				nRemaining -= nChunk;
+				pElements = (short*)((byte*)pElements + nChunk * 2u);
 			}
 		}
 		else
 		{
-			uint num = (uint)nCount;
-			while (num > 0u)
+			uint nRemaining = (uint)nCount;
+			while (nRemaining > 0u)
 			{
-				uint num2;
-				if (num < 1073741823u)
+				uint nChunk;
+				if (nRemaining < 1073741823u)
 				{
-					num2 = num;
+					nChunk = nRemaining;
 				}
 				else
 				{
-					num2 = 1073741823u;
+					nChunk = 1073741823u;
 				}
-				uint num3 = num2 * 2u;
-				if (Module1.asf(ar, pElements, num3) != num3)
+				uint nBytes = nChunk * 2u;
+				if (Module1.asf(ar, pElements, nBytes) != nBytes)
 				{
 					Module1.AfxThrowArchiveException(3, 0);
 					break;
 				}
-				num -= num2;
-				pElements = (short*)((byte*)pElements + num3);
+				nRemaining -= nChunk;
+				pElements = (short*)((byte*)pElements + nBytes);
 			}
 		}
 	}
@@ -487,19 +485,19 @@ internal partial class Module1
 		{
 			// Each element goes out as its int and then its string's characters: the string handle
 			// at offset 4 holds an address, which means nothing once the archive is loaded.
-			uint num = (uint)nCount;
-			while (num > 0u)
+			uint nRemaining = (uint)nCount;
+			while (nRemaining > 0u)
 			{
 				Module1.asg(ar, pElements, 4u);
 				Module1.ArchiveWriteString(ar, (StringHandle*)((byte*)pElements + 4L));
-				num -= 1u;
+				nRemaining -= 1u;
 				pElements = (BARCODE_INFO*)((byte*)pElements + 8L);
 			}
 		}
 		else
 		{
-			uint num = (uint)nCount;
-			while (num > 0u)
+			uint nRemaining = (uint)nCount;
+			while (nRemaining > 0u)
 			{
 				if (Module1.asf(ar, pElements, 4u) != 4u)
 				{
@@ -507,7 +505,7 @@ internal partial class Module1
 					break;
 				}
 				Module1.ArchiveReadString(ar, (StringHandle*)((byte*)pElements + 4L));
-				num -= 1u;
+				nRemaining -= 1u;
 				pElements = (BARCODE_INFO*)((byte*)pElements + 8L);
 			}
 		}
@@ -522,8 +520,8 @@ internal partial class Module1
 		{
 			Module1.AfxThrowInvalidArgException();
 		}
-		char* ptr = (char*)(*(int*)pElement2);
-		return (Module1.arq(pElement1, ptr) == 0) ? 1 : 0;
+		char* pszKey = (char*)(*(int*)pElement2);
+		return (Module1.arq(pElement1, pszKey) == 0) ? 1 : 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -559,7 +557,7 @@ internal partial class Module1
 	/// <summary>
 	/// Placement form: nothing is allocated, and the given address is returned.
 	/// </summary>
-	internal unsafe static void* @new(uint __unnamed000, void* _Where)
+	internal unsafe static void* @new(uint nSize, void* _Where)
 	{
 		return _Where;
 	}
@@ -636,9 +634,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int StringArrayAdd(CStringArray* h, char* newElement)
 	{
-		int num = *(int*)((byte*)h + 8L);
-		Module1.asp(h, num, newElement);
-		return num;
+		int nIndex = *(int*)((byte*)h + 8L);
+		Module1.asp(h, nIndex, newElement);
+		return nIndex;
 	}
 
 	internal unsafe static CTime* TimeConstruct(CTime* h)
@@ -649,9 +647,9 @@ internal partial class Module1
 
 	internal unsafe static int StringArrayAdd(CStringArray* h, StringHandle* newElement)
 	{
-		int num = *(int*)((byte*)h + 8L);
-		Module1.asp(h, num, newElement);
-		return num;
+		int nIndex = *(int*)((byte*)h + 8L);
+		Module1.asp(h, nIndex, newElement);
+		return nIndex;
 	}
 
 	internal unsafe static void ExceptionLinkDestruct(AFX_EXCEPTION_LINK* h)
@@ -725,8 +723,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void CheckedMemoryCopy(void* _S1, uint _S1max, void* _S2, uint _N)
 	{
-		int num = Module1.memcpy_s(_S1, _S1max, _S2, _N);
-		switch (num)
+		switch (Module1.memcpy_s(_S1, _S1max, _S2, _N))
 		{
 		case 0:
 		case 80:
