@@ -281,12 +281,12 @@ internal partial class Module1
 	/// <summary>
 	/// The limit counts wide characters and includes the terminator.
 	/// </summary>
-	internal unsafe static int NameBufferCopy(a.NameBuffer* _Dest, char* _Source)
+	internal unsafe static int NameBufferCopy(NameAndPath.NameBuffer* _Dest, char* _Source)
 	{
 		return Module1.wcscpy_s((char*)_Dest, 64u, _Source);
 	}
 
-	internal unsafe static int PathBufferCopy(a.PathBuffer* _Dest, char* _Source)
+	internal unsafe static int PathBufferCopy(NameAndPath.PathBuffer* _Dest, char* _Source)
 	{
 		// 260 is MAX_PATH.
 		return Module1.wcscpy_s((char*)_Dest, 260u, _Source);

@@ -152,7 +152,7 @@ public unsafe class Module1Tests
     [Fact]
     public void CopiesReportTheRuntimesErrorCodes()
     {
-        a* names = New<a>();
+        NameAndPath* names = New<NameAndPath>();
         fixed (char* pszShort = "scan", pszLong = new string('x', 64))
         {
             Assert.Equal(0, Module1.NameBufferCopy(&names->Name, pszShort));

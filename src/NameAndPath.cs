@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 /// A name and a path, each in a fixed buffer of wide characters.
 /// </summary>
 [StructLayout(LayoutKind.Sequential)]
-internal struct a
+internal struct NameAndPath
 {
 	public NameBuffer Name;
 
