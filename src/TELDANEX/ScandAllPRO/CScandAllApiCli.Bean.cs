@@ -169,77 +169,77 @@ namespace TELDANEX.ScandAllPRO
 
         private unsafe void SetFileNameProperty(bool isMain, bool doUseNameRule, CNameSchemaCli cNameSchemaCli)
         {
-            CFileNameBean* ptr = isMain ? &m_pBean->file_name : &m_pBean->file_name_sub;
-            ptr->chg_file_name_flag = ConvertFormBoolToInt(doUseNameRule);
-            ptr->idx_doc_counter = cNameSchemaCli.m_nIdxDocCounter;
-            ptr->idx_sep_folder = cNameSchemaCli.m_nIdxSepFolder;
-            ptr->idx_str1 = cNameSchemaCli.m_nIdxStr1;
-            ptr->idx_str2 = cNameSchemaCli.m_nIdxStr2;
-            ptr->idx_str3 = cNameSchemaCli.m_nIdxStr3;
-            ptr->idx_str4 = cNameSchemaCli.m_nIdxStr4;
-            ptr->idx_date_time = cNameSchemaCli.m_nIdxDateTime;
-            ptr->idx_page_counter = cNameSchemaCli.m_nIdxPageCounter;
-            ptr->idx_separator = cNameSchemaCli.m_nIdxSeparator;
-            ptr->idx_recognize_barcode = cNameSchemaCli.m_nIdxRecognizeBarcode;
-            ptr->idx_zone_ocr = cNameSchemaCli.m_nIdxZoneOcr;
-            ptr->idx_stream_counter = cNameSchemaCli.m_nIdxStreamCounter;
-            ptr->idx_page_side = cNameSchemaCli.m_nIdxPageSide;
-            ptr->dc_starting_value = cNameSchemaCli.m_iDcStartingValue;
-            ptr->dc_min_digit = cNameSchemaCli.m_iDcMinDigit;
-            ptr->dc_starting_value_auto_update = ConvertFormBoolToInt(cNameSchemaCli.m_bDcStartingValueAutoUpdate);
-            ptr->pc_starting_value = cNameSchemaCli.m_iPcStartingValue;
-            ptr->pc_min_digit = cNameSchemaCli.m_iPcMinDigit;
-            ptr->pc_starting_value_auto_update = ConvertFormBoolToInt(cNameSchemaCli.m_bPcStartingValueAutoUpdate);
-            ptr->pc_linking_imprinter = ConvertFormBoolToInt(cNameSchemaCli.m_bPcLinkingImprinter);
-            ptr->pc_starting_value_digits_fix = ConvertFormBoolToInt(cNameSchemaCli.m_bPcStartingValueDigitsFix);
-            ptr->dt_format = cNameSchemaCli.m_nDtFormat;
-            ptr->dt_separator = cNameSchemaCli.m_nDtSeparator;
-            ptr->dt_add_time = ConvertFormBoolToInt(cNameSchemaCli.m_bDtAddTime);
+            CFileNameBean* pFileName = isMain ? &m_pBean->file_name : &m_pBean->file_name_sub;
+            pFileName->chg_file_name_flag = ConvertFormBoolToInt(doUseNameRule);
+            pFileName->idx_doc_counter = cNameSchemaCli.m_nIdxDocCounter;
+            pFileName->idx_sep_folder = cNameSchemaCli.m_nIdxSepFolder;
+            pFileName->idx_str1 = cNameSchemaCli.m_nIdxStr1;
+            pFileName->idx_str2 = cNameSchemaCli.m_nIdxStr2;
+            pFileName->idx_str3 = cNameSchemaCli.m_nIdxStr3;
+            pFileName->idx_str4 = cNameSchemaCli.m_nIdxStr4;
+            pFileName->idx_date_time = cNameSchemaCli.m_nIdxDateTime;
+            pFileName->idx_page_counter = cNameSchemaCli.m_nIdxPageCounter;
+            pFileName->idx_separator = cNameSchemaCli.m_nIdxSeparator;
+            pFileName->idx_recognize_barcode = cNameSchemaCli.m_nIdxRecognizeBarcode;
+            pFileName->idx_zone_ocr = cNameSchemaCli.m_nIdxZoneOcr;
+            pFileName->idx_stream_counter = cNameSchemaCli.m_nIdxStreamCounter;
+            pFileName->idx_page_side = cNameSchemaCli.m_nIdxPageSide;
+            pFileName->dc_starting_value = cNameSchemaCli.m_iDcStartingValue;
+            pFileName->dc_min_digit = cNameSchemaCli.m_iDcMinDigit;
+            pFileName->dc_starting_value_auto_update = ConvertFormBoolToInt(cNameSchemaCli.m_bDcStartingValueAutoUpdate);
+            pFileName->pc_starting_value = cNameSchemaCli.m_iPcStartingValue;
+            pFileName->pc_min_digit = cNameSchemaCli.m_iPcMinDigit;
+            pFileName->pc_starting_value_auto_update = ConvertFormBoolToInt(cNameSchemaCli.m_bPcStartingValueAutoUpdate);
+            pFileName->pc_linking_imprinter = ConvertFormBoolToInt(cNameSchemaCli.m_bPcLinkingImprinter);
+            pFileName->pc_starting_value_digits_fix = ConvertFormBoolToInt(cNameSchemaCli.m_bPcStartingValueDigitsFix);
+            pFileName->dt_format = cNameSchemaCli.m_nDtFormat;
+            pFileName->dt_separator = cNameSchemaCli.m_nDtSeparator;
+            pFileName->dt_add_time = ConvertFormBoolToInt(cNameSchemaCli.m_bDtAddTime);
             fixed (char* pszStr1 = cNameSchemaCli.m_strStr1, pszStr2 = cNameSchemaCli.m_strStr2,
                 pszStr3 = cNameSchemaCli.m_strStr3, pszStr4 = cNameSchemaCli.m_strStr4,
                 pszFileName = cNameSchemaCli.m_strFileName)
             {
-                Native.SetString(&ptr->str1, pszStr1);
-                Native.SetString(&ptr->str2, pszStr2);
-                Native.SetString(&ptr->str3, pszStr3);
-                Native.SetString(&ptr->str4, pszStr4);
-                Native.SetString(&ptr->file_name, pszFileName);
+                Native.SetString(&pFileName->str1, pszStr1);
+                Native.SetString(&pFileName->str2, pszStr2);
+                Native.SetString(&pFileName->str3, pszStr3);
+                Native.SetString(&pFileName->str4, pszStr4);
+                Native.SetString(&pFileName->file_name, pszFileName);
             }
         }
 
         private unsafe CNameSchemaCli GetFileNameProperty(bool isMain)
         {
-            CFileNameBean* ptr = isMain ? &m_pBean->file_name : &m_pBean->file_name_sub;
+            CFileNameBean* pFileName = isMain ? &m_pBean->file_name : &m_pBean->file_name_sub;
             CNameSchemaCli cNameSchemaCli = new CNameSchemaCli();
-            cNameSchemaCli.m_nIdxDocCounter = ptr->idx_doc_counter;
-            cNameSchemaCli.m_nIdxSepFolder = ptr->idx_sep_folder;
-            cNameSchemaCli.m_nIdxStr1 = ptr->idx_str1;
-            cNameSchemaCli.m_nIdxStr2 = ptr->idx_str2;
-            cNameSchemaCli.m_nIdxStr3 = ptr->idx_str3;
-            cNameSchemaCli.m_nIdxStr4 = ptr->idx_str4;
-            cNameSchemaCli.m_nIdxDateTime = ptr->idx_date_time;
-            cNameSchemaCli.m_nIdxPageCounter = ptr->idx_page_counter;
-            cNameSchemaCli.m_nIdxSeparator = ptr->idx_separator;
-            cNameSchemaCli.m_nIdxRecognizeBarcode = ptr->idx_recognize_barcode;
-            cNameSchemaCli.m_nIdxZoneOcr = ptr->idx_zone_ocr;
-            cNameSchemaCli.m_nIdxStreamCounter = ptr->idx_stream_counter;
-            cNameSchemaCli.m_nIdxPageSide = ptr->idx_page_side;
-            cNameSchemaCli.m_iDcStartingValue = ptr->dc_starting_value;
-            cNameSchemaCli.m_iDcMinDigit = ptr->dc_min_digit;
-            cNameSchemaCli.m_bDcStartingValueAutoUpdate = ptr->dc_starting_value_auto_update != 0;
-            cNameSchemaCli.m_iPcStartingValue = ptr->pc_starting_value;
-            cNameSchemaCli.m_iPcMinDigit = ptr->pc_min_digit;
-            cNameSchemaCli.m_bPcStartingValueAutoUpdate = ptr->pc_starting_value_auto_update != 0;
-            cNameSchemaCli.m_bPcLinkingImprinter = ptr->pc_linking_imprinter != 0;
-            cNameSchemaCli.m_bPcStartingValueDigitsFix = ptr->pc_starting_value_digits_fix != 0;
-            cNameSchemaCli.m_nDtFormat = ptr->dt_format;
-            cNameSchemaCli.m_nDtSeparator = ptr->dt_separator;
-            cNameSchemaCli.m_bDtAddTime = ptr->dt_add_time != 0;
-            cNameSchemaCli.m_strStr1 = new string(Native.GetString(&ptr->str1));
-            cNameSchemaCli.m_strStr2 = new string(Native.GetString(&ptr->str2));
-            cNameSchemaCli.m_strStr3 = new string(Native.GetString(&ptr->str3));
-            cNameSchemaCli.m_strStr4 = new string(Native.GetString(&ptr->str4));
-            cNameSchemaCli.m_strFileName = new string(Native.GetString(&ptr->file_name));
+            cNameSchemaCli.m_nIdxDocCounter = pFileName->idx_doc_counter;
+            cNameSchemaCli.m_nIdxSepFolder = pFileName->idx_sep_folder;
+            cNameSchemaCli.m_nIdxStr1 = pFileName->idx_str1;
+            cNameSchemaCli.m_nIdxStr2 = pFileName->idx_str2;
+            cNameSchemaCli.m_nIdxStr3 = pFileName->idx_str3;
+            cNameSchemaCli.m_nIdxStr4 = pFileName->idx_str4;
+            cNameSchemaCli.m_nIdxDateTime = pFileName->idx_date_time;
+            cNameSchemaCli.m_nIdxPageCounter = pFileName->idx_page_counter;
+            cNameSchemaCli.m_nIdxSeparator = pFileName->idx_separator;
+            cNameSchemaCli.m_nIdxRecognizeBarcode = pFileName->idx_recognize_barcode;
+            cNameSchemaCli.m_nIdxZoneOcr = pFileName->idx_zone_ocr;
+            cNameSchemaCli.m_nIdxStreamCounter = pFileName->idx_stream_counter;
+            cNameSchemaCli.m_nIdxPageSide = pFileName->idx_page_side;
+            cNameSchemaCli.m_iDcStartingValue = pFileName->dc_starting_value;
+            cNameSchemaCli.m_iDcMinDigit = pFileName->dc_min_digit;
+            cNameSchemaCli.m_bDcStartingValueAutoUpdate = pFileName->dc_starting_value_auto_update != 0;
+            cNameSchemaCli.m_iPcStartingValue = pFileName->pc_starting_value;
+            cNameSchemaCli.m_iPcMinDigit = pFileName->pc_min_digit;
+            cNameSchemaCli.m_bPcStartingValueAutoUpdate = pFileName->pc_starting_value_auto_update != 0;
+            cNameSchemaCli.m_bPcLinkingImprinter = pFileName->pc_linking_imprinter != 0;
+            cNameSchemaCli.m_bPcStartingValueDigitsFix = pFileName->pc_starting_value_digits_fix != 0;
+            cNameSchemaCli.m_nDtFormat = pFileName->dt_format;
+            cNameSchemaCli.m_nDtSeparator = pFileName->dt_separator;
+            cNameSchemaCli.m_bDtAddTime = pFileName->dt_add_time != 0;
+            cNameSchemaCli.m_strStr1 = new string(Native.GetString(&pFileName->str1));
+            cNameSchemaCli.m_strStr2 = new string(Native.GetString(&pFileName->str2));
+            cNameSchemaCli.m_strStr3 = new string(Native.GetString(&pFileName->str3));
+            cNameSchemaCli.m_strStr4 = new string(Native.GetString(&pFileName->str4));
+            cNameSchemaCli.m_strFileName = new string(Native.GetString(&pFileName->file_name));
             return cNameSchemaCli;
         }
 
@@ -283,19 +283,18 @@ namespace TELDANEX.ScandAllPRO
         /// </summary>
         private unsafe int DoScan(int pageIndex, IntPtr ipHwnd, int mode)
         {
-            CExtendBatchBean* ptr = m_pBean;
-            m_bScanContinueBackUp = ptr->scan_continue_flag;
-            m_iWriteModeBackUp = ptr->write_mode;
-            m_bOcrLogConfirmBackUp = ptr->ocr_log_confirm_flag;
-            ptr->scan_continue_flag = 0;
-            ptr->write_mode = mode;
-            ptr->ocr_log_confirm_flag = 0;
+            m_bScanContinueBackUp = m_pBean->scan_continue_flag;
+            m_iWriteModeBackUp = m_pBean->write_mode;
+            m_bOcrLogConfirmBackUp = m_pBean->ocr_log_confirm_flag;
+            m_pBean->scan_continue_flag = 0;
+            m_pBean->write_mode = mode;
+            m_pBean->ocr_log_confirm_flag = 0;
 
-            int iScanned = Native.Scan(ptr, pageIndex, ipHwnd, m_bBatchScanNotShowImage, m_nPaperSupplyStatus);
+            int iScanned = Native.Scan(m_pBean, pageIndex, ipHwnd, m_bBatchScanNotShowImage, m_nPaperSupplyStatus);
 
-            ptr->scan_continue_flag = m_bScanContinueBackUp;
-            ptr->write_mode = m_iWriteModeBackUp;
-            ptr->ocr_log_confirm_flag = m_bOcrLogConfirmBackUp;
+            m_pBean->scan_continue_flag = m_bScanContinueBackUp;
+            m_pBean->write_mode = m_iWriteModeBackUp;
+            m_pBean->ocr_log_confirm_flag = m_bOcrLogConfirmBackUp;
             return iScanned;
         }
 

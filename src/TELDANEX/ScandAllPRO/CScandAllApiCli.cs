@@ -418,15 +418,14 @@ namespace TELDANEX.ScandAllPRO
         /// </summary>
         public unsafe void GetCurrentFileInformation()
         {
-            CExtendBatchBean* ptr = m_pBean;
-            this.m_bOldMultiStream = ptr->output_job_separator_page_flag;
-            this.m_bOldColorDetect = ptr->BitDepInit_JugdeScaner_type;
-            this.m_iOldFileTypeID = ptr->data_format_type;
-            this.m_lOldColorformat = ptr->scan_mode;
-            this.m_lOldCompression = ptr->decreace_color_depth_flag;
-            this.m_iOldSubFileTypeID = ptr->data_format_type_sub;
-            this.m_lOldSubColorformat = ptr->separate_file_scan_mode;
-            this.m_lOldSubCompression = ptr->decreace_color_depth_sub_flag;
+            this.m_bOldMultiStream = m_pBean->output_job_separator_page_flag;
+            this.m_bOldColorDetect = m_pBean->BitDepInit_JugdeScaner_type;
+            this.m_iOldFileTypeID = m_pBean->data_format_type;
+            this.m_lOldColorformat = m_pBean->scan_mode;
+            this.m_lOldCompression = m_pBean->decreace_color_depth_flag;
+            this.m_iOldSubFileTypeID = m_pBean->data_format_type_sub;
+            this.m_lOldSubColorformat = m_pBean->separate_file_scan_mode;
+            this.m_lOldSubCompression = m_pBean->decreace_color_depth_sub_flag;
         }
 
         public unsafe string GetDescription() {
@@ -576,20 +575,19 @@ namespace TELDANEX.ScandAllPRO
         /// code, and then same job check.
         /// </summary>
         public unsafe Int16 GetJobSeparationType() {
-            CExtendBatchBean* ptr = m_pBean;
-            if (ptr->punch_onoff != 0) {
+            if (m_pBean->punch_onoff != 0) {
                 return 1;
             }
-            else if (ptr->double_feed_onoff != 0) {
+            else if (m_pBean->double_feed_onoff != 0) {
                 return 4;
             }
-            else if (ptr->patch_code_sheet != 0) {
+            else if (m_pBean->patch_code_sheet != 0) {
                 // Patch code with same job check gives 5 and patch code alone gives 3, mirroring
                 // cases 5 and 3 of the setter.
-                return ptr->same_job_check != 0 ? (Int16)5 : (Int16)3;
+                return m_pBean->same_job_check != 0 ? (Int16)5 : (Int16)3;
             }
             else {
-                return ptr->same_job_check != 0 ? (Int16)2 : (Int16)0;
+                return m_pBean->same_job_check != 0 ? (Int16)2 : (Int16)0;
             }
         }
         
@@ -690,12 +688,11 @@ namespace TELDANEX.ScandAllPRO
         /// </summary>
         public unsafe Int16 GetLinkingType()
         {
-            CExtendBatchBean* ptr = m_pBean;
-            if (ptr->ext_app == 0) {
+            if (m_pBean->ext_app == 0) {
                 return 0;
             }
 
-            switch(ptr->ext_effect) {
+            switch(m_pBean->ext_effect) {
             case 2:
                 return 1;
             case 3:
@@ -803,35 +800,31 @@ namespace TELDANEX.ScandAllPRO
         /// are stored.
         /// </summary>
         public unsafe double GetJobSeparationBarcodeDetectRangeTop() {
-            CExtendBatchBean* ptr = m_pBean;
-            if (ptr->barcode_ocr_roi_onoff == 0) {
+            if (m_pBean->barcode_ocr_roi_onoff == 0) {
                 return 0.0;
             }
-            return GetBarcodeDetectRangePos(ptr->scan_area_top);
+            return GetBarcodeDetectRangePos(m_pBean->scan_area_top);
         }
 
         public unsafe double GetJobSeparationBarcodeDetectRangeBottom() {
-            CExtendBatchBean* ptr = m_pBean;
-            if (ptr->barcode_ocr_roi_onoff == 0) {
+            if (m_pBean->barcode_ocr_roi_onoff == 0) {
                 return 0.0;
             }
-            return GetBarcodeDetectRangePos(ptr->scan_area_bottom);
+            return GetBarcodeDetectRangePos(m_pBean->scan_area_bottom);
         }
 
         public unsafe double GetJobSeparationBarcodeDetectRangeLeft() {
-            CExtendBatchBean* ptr = m_pBean;
-            if (ptr->barcode_ocr_roi_onoff == 0) {
+            if (m_pBean->barcode_ocr_roi_onoff == 0) {
                 return 0.0;
             }
-            return GetBarcodeDetectRangePos(ptr->scan_area_left);
+            return GetBarcodeDetectRangePos(m_pBean->scan_area_left);
         }
 
         public unsafe double GetJobSeparationBarcodeDetectRangeRight() {
-            CExtendBatchBean* ptr = m_pBean;
-            if (ptr->barcode_ocr_roi_onoff == 0) {
+            if (m_pBean->barcode_ocr_roi_onoff == 0) {
                 return 0.0;
             }
-            return GetBarcodeDetectRangePos(ptr->scan_area_right);
+            return GetBarcodeDetectRangePos(m_pBean->scan_area_right);
         }
 
         /// <summary>
@@ -1165,13 +1158,10 @@ namespace TELDANEX.ScandAllPRO
         {
             if (isDecreaseColorNone) {
                 if (isMain) {
-                    // This local shadows the field with the same pointer, so the writes below
-                    // still go to the shared bean.
-                    CExtendBatchBean* m_pBean = this.m_pBean;
-                    int num = m_pBean->data_format_type;
+                    int iFileTypeID = m_pBean->data_format_type;
                     // Only file types 35100 and 35111 with code 0 get flag 1; every other file
                     // type or code gets 819, which GetCompressionTypeProperty reads back as 10.
-                    if ((num == 35100 || num == 35111) && nCompressionType == 0) {
+                    if ((iFileTypeID == 35100 || iFileTypeID == 35111) && nCompressionType == 0) {
                         m_pBean->decreace_color_depth_flag = 1;
                     }
                     else {
@@ -1179,9 +1169,8 @@ namespace TELDANEX.ScandAllPRO
                     }
                 }
                 else {
-                    CExtendBatchBean* m_pBean = this.m_pBean;
-                    int num = m_pBean->data_format_type_sub;
-                    if ((num == 35100 || num == 35111) && nCompressionType == 0) {
+                    int iFileTypeID = m_pBean->data_format_type_sub;
+                    if ((iFileTypeID == 35100 || iFileTypeID == 35111) && nCompressionType == 0) {
                         m_pBean->decreace_color_depth_sub_flag = 1;
                     }
                     else {
@@ -1407,19 +1396,18 @@ namespace TELDANEX.ScandAllPRO
         /// for a round trip to hold.
         /// </summary>
         private unsafe double GetBarcodeDetectRangePos(double dBarcodeDetectRangePos) {
-            CExtendBatchBean* ptr = m_pBean;
-            switch (ptr->zone_ocr_scan_unit) {
+            switch (m_pBean->zone_ocr_scan_unit) {
             case 1:
                 // In unit 1 the stored inches become millimetres only when reserve2 is at least
                 // 1800 and the side is nonzero. Otherwise the raw stored value is returned.
                 // Example: 2.0 stored gives 50.8.
-                if (ptr->reserve2 >= 1800 && ptr->batch_bean.side != 0) {
+                if (m_pBean->reserve2 >= 1800 && m_pBean->batch_bean.side != 0) {
                     return dBarcodeDetectRangePos * 25.4;
                 }
                 return dBarcodeDetectRangePos;
             case 2:
                 // Unit 2 multiplies by the barcode resolution. Example: 0.5 at 300 gives 150.
-                return ptr->barcode_ocr_roi_resolution * dBarcodeDetectRangePos;
+                return m_pBean->barcode_ocr_roi_resolution * dBarcodeDetectRangePos;
             default:
                 return dBarcodeDetectRangePos;
             }
@@ -1432,9 +1420,8 @@ namespace TELDANEX.ScandAllPRO
         /// </summary>
         private unsafe double GetZoneOcrRectPos(int lZoneOcrRectPos) {
             double dZoneOcrRectPos;
-            CExtendBatchBean* ptr = m_pBean;
-            int iZoneResolution = ptr->zone_ocr_resolution;
-            switch (ptr->zone_ocr_scan_unit) {
+            int iZoneResolution = m_pBean->zone_ocr_resolution;
+            switch (m_pBean->zone_ocr_scan_unit) {
             case 0:
                 if (iZoneResolution == 0) {
                     dZoneOcrRectPos = 0;
