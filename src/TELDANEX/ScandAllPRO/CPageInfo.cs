@@ -20,14 +20,13 @@ namespace TELDANEX.ScandAllPRO
 
 		public CPageInfo()
 		{
-			// Index fields start at -1, and the string fields share one empty string.
+			// Index fields start at -1, and the string fields start empty.
 			this.m_iPageIndex = -1;
-			string text = "";
-			this.m_strFilePath = text;
+			this.m_strFilePath = "";
 			this.m_iSeparatorIndex = -1;
 			this.m_iMarkState = 0;
-			this.m_strBarcodeString = text;
-			this.m_strZoneocrString = text;
+			this.m_strBarcodeString = "";
+			this.m_strZoneocrString = "";
 			// The stream counter starts at 1 rather than 0, and the page side defaults to "F".
 			this.m_iStreamCounter = 1;
 			this.m_strPageSide = "F";
